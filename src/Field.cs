@@ -193,7 +193,7 @@ namespace ZalreDor.ID3
 				else
 				{
 					StringBuilder buffer = new StringBuilder((int) Size);
-					uint charLength = ID3Field_GetASCII(field, buffer, (uint) buffer.Capacity);
+					uint charLength = ID3Field_GetASCII(field, buffer, (uint) (buffer.Capacity + 1));
 
 					if (charLength == 0)
 					{
