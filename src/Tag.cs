@@ -269,13 +269,13 @@ namespace ZalreDor.ID3
 			{
 				sb.AppendFormat("  Tagged:         {0}\n", this.Tagged);
 			}
-			// BPM, Delay and PlayCount report -1 from RetrieveFrameInt when their frame is
-			// missing, so -1 is skipped here.
+			// BPM, Length, Delay and PlayCount report -1 when their frame is missing, so -1 is
+			// skipped here.
 			if (this.BPM != -1)
 			{
 				sb.AppendFormat("  BPM:            {0}\n", this.BPM);
 			}
-			if (this.Length != 0)
+			if (this.Length != -1)
 			{
 				sb.AppendFormat("  Length:         {0}\n", this.Length);
 			}
@@ -807,7 +807,9 @@ namespace ZalreDor.ID3
             Frame frm = this.FindFrame(frameId);
             if (frm != null && frm.Text != null)
             {
-                return frm.Text.Value as string[];
+                // Value gives a single item as a string, not as an array.
+                object value = frm.Text.Value;
+                return value is string ? new string[] { (string) value } : value as string[];
             }
             return null;
         }
@@ -1386,11 +1388,25 @@ namespace ZalreDor.ID3
 		{
 			get
 			{
-				return this.RetrieveFrameInt(FrameID.PLAYCOUNTER);
+				this.CheckDisposed();
+				// The play counter frame holds its count in an integer COUNTER field, not in text.
+				Frame frm = this.FindFrame(FrameID.PLAYCOUNTER);
+				if (frm != null && frm.Counter != null)
+				{
+					return (int) frm.Counter.IntValue;
+				}
+				return -1;
 			}
 			set
 			{
-				this.SetFrameInt(FrameID.PLAYCOUNTER, value);
+				// -1 removes the frame, as it does for the numbers stored as text.
+				this.RemoveFrames(FrameID.PLAYCOUNTER);
+				if (value != -1)
+				{
+					Frame frm = new Frame(FrameID.PLAYCOUNTER);
+					frm.Counter.IntValue = (uint) value;
+					this.AttachFrame(frm);
+				}
 			}
 		}
 
