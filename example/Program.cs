@@ -19,13 +19,10 @@ namespace Example
 				if (args.Length > 1)
 				{
 					tag.Title = args[1];
-				}
-				if (args.Length > 2)
-				{
-					tag.Artist = args[2];
-				}
-				if (args.Length > 1)
-				{
+					if (args.Length > 2)
+					{
+						tag.Artist = args[2];
+					}
 					tag.Update();
 				}
 				Console.Write(tag.ToString());
