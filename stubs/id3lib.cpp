@@ -6,10 +6,14 @@
 // - ID3Tag_AddFrames over an array of frame pointers, where libid3's reads an array of frames;
 // - ID3Tag_FindFrameWithUNICODE, which crashes on ISO-8859-1 fields and misses UTF-16 ones;
 // - ID3Field_GetUNICODEItem, which copies the item but returns 0;
+// - ID3Field_SetUNICODE, ID3Field_AddUNICODE and ID3Field_GetUNICODE, which copy the caller's
+//   UTF-16 chars as they stand, where libid3 keeps that text big-endian;
+// - ID3Field_Clear, which leaves a text field's item count, so that Add appends after it;
 // - definitions of the ID3v2.4 text frames TDRL, TDTG, TMOO and TSST, which libid3 has none of,
 //   by answering its own lookups ID3_FindFrameDef and ID3_FindFrameID for them.
 #include <dlfcn.h>
 #include <string.h>
+#include <vector>
 // id3.h declares libid3's own ID3Tag_AddFrames, which this library replaces with another form.
 #define ID3Tag_AddFrames ID3Tag_AddFramesOfLibid3
 #include <id3.h>
@@ -85,6 +89,26 @@ ID3_FrameID ID3_FindFrameID(const char* id)
 	return LibFindFrameID(id);
 }
 
+// libid3 keeps UTF-16 text big-endian; the caller's chars are this machine's. The same turn
+// goes either way.
+static unicode_t BigEndian(unicode_t ch)
+{
+	const unsigned char* bytes = (const unsigned char*) &ch;
+	return (unicode_t) ((bytes[0] << 8) | bytes[1]);
+}
+
+// The caller's NUL-ended text, turned for libid3, with its NUL.
+static std::vector<unicode_t> BigEndianText(const unicode_t* data)
+{
+	std::vector<unicode_t> text;
+	do
+	{
+		text.push_back(BigEndian(*data));
+	}
+	while (*data++ != 0);
+	return text;
+}
+
 extern "C"
 {
 	const Mp3_Headerinfo* ID3Tag_GetMp3HeaderInfo(ID3Tag* tag)
@@ -114,11 +138,8 @@ extern "C"
 		{
 			return NULL;
 		}
-		size_t length = 0;
-		while (data[length] != 0)
-		{
-			length++;
-		}
+		std::vector<unicode_t> wanted = BigEndianText(data);
+		size_t length = wanted.size() - 1;
 		ID3TagIterator* iter = ID3Tag_CreateIterator((ID3Tag*) tag);
 		ID3Frame* frame;
 		while ((frame = ID3TagIterator_GetNext(iter)) != NULL)
@@ -130,7 +151,7 @@ extern "C"
 			// Only a UTF-16 text field has raw Unicode text.
 			const ID3_Field* field = ((ID3_Frame*) frame)->GetField(fld);
 			const unicode_t* text = field ? field->GetRawUnicodeText() : NULL;
-			if (text != NULL && field->Size() == length * 2 && memcmp(text, data, length * 2) == 0)
+			if (text != NULL && field->Size() == length * 2 && memcmp(text, &wanted[0], length * 2) == 0)
 			{
 				break;
 			}
@@ -162,7 +183,7 @@ extern "C"
 		size_t numChars = 0;
 		while (pos + numChars < total && text[pos + numChars] != 0 && numChars < maxChars)
 		{
-			buffer[numChars] = text[pos + numChars];
+			buffer[numChars] = BigEndian(text[pos + numChars]);
 			numChars++;
 		}
 		if (numChars < maxChars)
@@ -170,5 +191,45 @@ extern "C"
 			buffer[numChars] = 0;
 		}
 		return numChars;
+	}
+
+	void ID3Field_SetUNICODE(ID3Field* field, const unicode_t* string)
+	{
+		if (field && string)
+		{
+			((ID3_Field*) field)->Set(&BigEndianText(string)[0]);
+		}
+	}
+
+	void ID3Field_AddUNICODE(ID3Field* field, const unicode_t* string)
+	{
+		if (field)
+		{
+			((ID3_Field*) field)->Add(&BigEndianText(string)[0]);
+		}
+	}
+
+	size_t ID3Field_GetUNICODE(const ID3Field* field, unicode_t* buffer, size_t maxChars)
+	{
+		size_t numChars = field ? ((const ID3_Field*) field)->Get(buffer, maxChars) : 0;
+		for (size_t i = 0; i < numChars; i++)
+		{
+			buffer[i] = BigEndian(buffer[i]);
+		}
+		return numChars;
+	}
+
+	// Setting the empty text counts no items, where libid3's Clear leaves the count.
+	void ID3Field_Clear(ID3Field* field)
+	{
+		ID3_Field* fld = (ID3_Field*) field;
+		if (fld)
+		{
+			fld->Clear();
+			if (fld->GetType() == ID3FTY_TEXTSTRING && fld->Size() == 0)
+			{
+				fld->Set("");
+			}
+		}
 	}
 }

@@ -1,4 +1,6 @@
 using System;
+using System.Linq;
+using System.Text;
 using Xunit;
 using ZalreDor.ID3;
 
@@ -94,6 +96,62 @@ namespace ZalreDor.ID3.Tests
 				Assert.Equal("日2x", text.TextItem[1]);
 				Assert.Null(text.TextItem[2]);
 				Assert.Equal(new string[] { "ü1", "日2x" }, text.Value);
+			}
+		}
+
+		[Fact]
+		public void EncodingSwitchTranslatesTheText()
+		{
+			using (Frame frm = new Frame(FrameID.TITLE))
+			{
+				Field text = frm.Text;
+				text.TextValue = "abc";
+				text.Encoding = TextEnc.UTF16;
+				Assert.Equal("abc", text.TextValue);
+				text.TextValue = "xyz";
+				text.Encoding = TextEnc.ISO8859_1;
+				Assert.Equal("xyz", text.TextValue);
+			}
+		}
+
+		[Fact]
+		public void Utf16FramesAreReadFromAndWrittenToFiles()
+		{
+			string artist = "日本語 Grüße";
+			// An ID3v2.3 tag with one TPE1 frame: encoding 01, BOM FF FE, little-endian chars.
+			byte[] text = new byte[] { 1, 0xFF, 0xFE }.Concat(Encoding.Unicode.GetBytes(artist)).ToArray();
+			byte[] frame = Encoding.ASCII.GetBytes("TPE1").Concat(new byte[] { 0, 0, 0, (byte) text.Length, 0, 0 }).Concat(text).ToArray();
+			byte[] header = Encoding.ASCII.GetBytes("ID3").Concat(new byte[] { 3, 0, 0, 0, 0, 0, (byte) frame.Length }).ToArray();
+			string path = TestFiles.Write(header.Concat(frame).Concat(Enumerable.Repeat((byte) 0x55, 64)).ToArray());
+			using (Tag tag = new Tag(path))
+			{
+				Assert.Equal(artist, tag.Artist);
+				Assert.NotNull(tag.FindFrame(FrameID.LEADARTIST, FieldID.TEXT, artist, true));
+				tag.Clear();
+				Frame frm = new Frame(FrameID.LEADARTIST);
+				frm.TextEnc.IntValue = (uint) TextEnc.UTF16;
+				frm.Text.Encoding = TextEnc.UTF16;
+				frm.Text.TextValue = "ü日";
+				tag.AttachFrame(frm);
+				Assert.Equal(Error.NoError, tag.Update(Tag.Type.ID3V2));
+			}
+			using (Tag tag = new Tag(path))
+			{
+				Assert.Equal("ü日", tag.Artist);
+			}
+		}
+
+		[Fact]
+		public void TextListValueReplacesTheItems()
+		{
+			using (Frame frm = new Frame(FrameID.TITLE))
+			{
+				Field text = frm.Text;
+				text.TextValue = "x";
+				text.Value = new string[] { "a", "b" };
+				Assert.Equal(new string[] { "a", "b" }, text.Value);
+				text.Value = new string[] { "c", "d" };
+				Assert.Equal(new string[] { "c", "d" }, text.Value);
 			}
 		}
 	}
