@@ -246,7 +246,7 @@ namespace ZalreDor.ID3
         public static string BinaryToString(byte[] Bytes)
         {
             // Each byte after the first takes six chars, ", 0xAB". For example {1, 255} becomes
-            // "{0x01, 0xFF}".
+            // "{0x01, 0xFF}", and an empty array becomes "{}".
             StringBuilder sb = new StringBuilder(Bytes.Length * 6);
             bool first = true;
 
@@ -263,7 +263,7 @@ namespace ZalreDor.ID3
                 }
             }
 
-            sb.Append('}');
+            sb.Append(first ? "{}" : "}");
 
             return sb.ToString();
         }
