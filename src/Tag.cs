@@ -1748,16 +1748,16 @@ namespace ZalreDor.ID3
 			public override string ToString()
 			{
 				StringBuilder sb = new StringBuilder();
-				ArrayList comments = new ArrayList();
+				ArrayList identifiers = new ArrayList();
 				foreach (Frame frm in this.tag)
 				{
 					if (frm.FrameID == FrameID.UNIQUEFILEID)
 					{
-						comments.Add(frm);
+						identifiers.Add(frm);
 					}
 				}
-				sb.AppendFormat("{0}: {1} identifier(s)", this.GetType(), comments.Count);
-				foreach (Frame frm in comments)
+				sb.AppendFormat("{0}: {1} identifier(s)", this.GetType(), identifiers.Count);
+				foreach (Frame frm in identifiers)
 				{
 					// Binary identifier data is rendered as text through Field.BinaryToString.
 					sb.AppendFormat("\n                    {0}: {1}", frm.Owner.Value, Field.BinaryToString(frm.Data.BinaryValue));
