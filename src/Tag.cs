@@ -1611,7 +1611,7 @@ namespace ZalreDor.ID3
 			/// <summary>
 			/// Used to specify ID3v2 tags for writing that go at the beginning of a file.
 			/// </summary>
-			Prepended = 0x00000002,
+			Prepended = Tag.Type.ID3V2,
 			/// <summary>
 			/// Used to specify ID3v2 tags for writing that go at the end of a file.
 			/// </summary>
