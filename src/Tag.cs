@@ -1424,8 +1424,7 @@ namespace ZalreDor.ID3
 					MemoryStream ms = new MemoryStream(frm.Data.BinaryValue, false);
 					// The Bitmap constructor throws ArgumentException when the bytes are not an
 					// image format it can read.
-					Bitmap bmp = new Bitmap(ms);
-					return bmp;
+					return new Bitmap(ms);
 				}
 				return null;
 			}
